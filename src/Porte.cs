@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class FinJeu : MonoBehaviour {
+public class Porte : MonoBehaviour {
     private float NombreGems;
     private float NbBoost;
     private float NbHp;
