@@ -17,6 +17,7 @@ public class Porte : MonoBehaviour {
 
     private void Update() {
         NombreGems = GameObject.Find("Albus").GetComponent<AlbusScript>().gems;
+        NbBoost = GameObject.Find("Albus").GetComponent<AlbusScript>().boost;
         // Unlocked is set every frame once gems reach Objectif.
         if(NombreGems >= Objectif) {
             anim.SetTrigger("Unlocked");
@@ -29,6 +30,8 @@ public class Porte : MonoBehaviour {
         if(collision.CompareTag("Player") && NombreGems >= Objectif) {
 
             anim.SetTrigger("Open");
+            // The boost goes on into the next level: AlbusScript.Start reads it back.
+            PlayerPrefs.SetFloat("Boost", NbBoost);
             StartCoroutine(NextLevel());
         }
     }
