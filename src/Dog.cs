@@ -202,8 +202,8 @@ public class Dog : MonoBehaviour {
 
     private void OnCollisionEnter2D(Collision2D collision) {
         if(collision.gameObject.CompareTag("Player") && grounded && HP > 0f) {
-            // This is true unless OnAttack and OnAttack0 are both set.
-            if(!PlayerOnAttack || !PlayerOnAttack0) {
+            // Only a hero who is in neither attack gets the counter-attack.
+            if(!PlayerOnAttack && !PlayerOnAttack0) {
                 Attack = true;
                 StartCoroutine(vlan());
             }
