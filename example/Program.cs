@@ -72,7 +72,14 @@ public static class Program
             Console.WriteLine($"no {word} button in this scene, skipped");
             return;
         }
-        click(target);
+        try
+        {
+            click(target);
+        }
+        catch (Exception e)
+        {
+            Console.WriteLine($"exception in {word}: {e.GetType().Name}: {e.Message}");
+        }
         Host.Step();
     }
 

@@ -1,8 +1,9 @@
 // Stand-in for the Unity player and editor: what they do around the scripts, for example/ and
 // tests/. One static entry holds the build list of scenes, sets serialized fields as the Inspector
 // does, keeps prefabs, holds keyboard and mouse, runs the steps and tells what the engine did.
-// A step: new or just activated behaviours get Awake, OnEnable, then Start; then FixedUpdate,
-// the physics and its contacts, Update, coroutines, pending destroys and a pending scene load.
+// A loaded scene's behaviours get Awake and OnEnable at once. A step: new or just activated
+// behaviours get Awake, OnEnable, then Start; then FixedUpdate, the physics and its contacts,
+// Update, coroutines, pending destroys and a pending scene load.
 // An exception thrown by a script is told and the step goes on. Leaves out rendering, sound,
 // the editor's windows and everything the scripts do not rely on.
 using System;
@@ -110,13 +111,8 @@ namespace UnityEngine
             Input.down = new HashSet<string>(Input.held.Except(heldBefore));
             heldBefore = new HashSet<string>(Input.held);
 
+            Wake();
             List<MonoBehaviour> behaviours = Components<MonoBehaviour>().ToList();
-            foreach (MonoBehaviour mb in behaviours.Where(mb => !mb.awoken || !mb.enabledCalled))
-            {
-                if (!mb.awoken) Send(mb, "Awake");
-                if (!mb.enabledCalled) Send(mb, "OnEnable");
-                mb.awoken = mb.enabledCalled = true;
-            }
             foreach (MonoBehaviour mb in behaviours.Where(mb => !mb.started))
             {
                 Send(mb, "Start");
@@ -138,6 +134,17 @@ namespace UnityEngine
             }
             Input.mouseDown = false;
             if (pendingScene != null) Load(pendingScene);
+        }
+
+        /// <summary>Awake and OnEnable for the behaviours that are new or whose object was just activated.</summary>
+        static void Wake()
+        {
+            foreach (MonoBehaviour mb in Components<MonoBehaviour>().Where(mb => !mb.awoken || !mb.enabledCalled))
+            {
+                if (!mb.awoken) Send(mb, "Awake");
+                if (!mb.enabledCalled) Send(mb, "OnEnable");
+                mb.awoken = mb.enabledCalled = true;
+            }
         }
 
         internal static void Register(GameObject go) => objects.Add(go);
@@ -234,6 +241,7 @@ namespace UnityEngine
             Physics2D.contacts.Clear();
             sceneName = name;
             buildList.First(s => s.name == name).build();
+            Wake();
             Tell("scene loaded: " + name);
         }
 
