@@ -255,4 +255,236 @@ public class JobTests
         Host.Step(2);
         Assert.Empty(GameObject.FindGameObjectsWithTag("Bullet"));
     }
+
+    [Fact]
+    public void Ghost_AppearsChasesStrikesLosesHpAndLeavesAGem()
+    {
+        Level();
+        Ghost2 ghost = Host.Find<Ghost2>();
+        albus.transform.position = ghost.transform.position + new Vector3(-4.5f, 0, 0);
+        Host.Step();
+        Assert.Equal(1, Heard("apparition"));
+        Host.Step(36);
+        Assert.True(ghost.transform.position.x < albus.transform.position.x + 4.5f);
+        Host.Step(60);
+        Assert.Contains("Vlan2", ghost.GetComponent<Animator>().triggers);
+        Assert.Contains("Debug.Log: Touché", Host.Events);
+        Put(ghost.gameObject, 10);
+        Strike(true);
+        Touch("Ghost", 0.9f);
+        Assert.Equal(22, ghost.hp);
+        ghost.hp = 0;
+        Host.Step();
+        Assert.Null(GameObject.Find("Ghost"));
+        Assert.Equal(3, GameObject.FindGameObjectsWithTag("Gem").Length);
+    }
+
+    [Fact]
+    public void Dog_RunsLeapsCounterAttacksOnlyAnIdleHeroAndFreesTheGate()
+    {
+        Level();
+        Dog dog = Host.Find<Dog>();
+        albus.transform.position = dog.transform.position + new Vector3(5, 0, 0);
+        Host.Step();
+        Assert.Equal(true, dog.GetComponent<Animator>().parameters["Run"]);
+        albus.transform.position = dog.transform.position + new Vector3(1.5f, 1.5f, 0);
+        Host.Step();
+        Assert.True(dog.GetComponent<Rigidbody2D>().velocity.y > 0);
+
+        Level();
+        dog = Host.Find<Dog>();
+        Vector3 home = dog.transform.position;
+        Put(dog.gameObject, 0.6f);
+        Host.Step();
+        Assert.Equal("Vlan", dog.GetComponent<Animator>().triggers.Single());
+        Host.Set(dog, "HP", 20f);
+        foreach (bool heavy in new[] { false, true })
+        {
+            dog.transform.position = home;
+            Host.Step(50);
+            Strike(heavy);
+            Put(dog.gameObject, 0.6f);
+            Host.Step();
+            Assert.Equal("Vlan", dog.GetComponent<Animator>().triggers.Single());
+        }
+        Host.Step(100);
+        Assert.Equal(0f, Host.Get<float>(dog, "HP"));
+        Assert.Null(GameObject.Find("Grille"));
+        Assert.Equal(1, Heard("boum"));
+    }
+
+    [Fact]
+    public void Caisse_BreaksOnlyUnderAnAttack()
+    {
+        Level();
+        Assert.True(Touch("Caisse", 0));
+        Put(GameObject.Find("Caisse"), 3);
+        Strike(false);
+        Touch("Caisse", 0);
+        Host.Step();
+        Assert.Null(GameObject.Find("Caisse"));
+        Assert.Equal(150, Health);
+        Assert.Equal(1, Heard("boum"));
+    }
+
+    [Fact]
+    public void Boum_PlaysItsSoundWhenItAppears()
+    {
+        Level();
+        Object.Instantiate(Host.Get<GameObject>(Host.Find<Monstre1Script>(), "boum"), new Vector3(), Quaternion.identity);
+        Host.Step();
+        Assert.Equal(1, Heard("boum"));
+    }
+
+    [Fact]
+    public void Destroyer_RemovesWhateverEntersIt()
+    {
+        Level();
+        GameObject.Find("Ghost").transform.position = new Vector3(20, -19.5f, 0);
+        Host.Step();
+        Assert.Null(GameObject.Find("Ghost"));
+    }
+
+    [Fact]
+    public void LanceFlammes_LightsBothFlamesInTurnThenRests()
+    {
+        Level();
+        Transform lance = Touch("LanceFlammes", 0).transform;
+        albus.transform.position = new Vector3(-2, 0, 0);
+        Assert.True(lance.GetChild(0).gameObject.activeInHierarchy);
+        Assert.False(lance.GetChild(1).gameObject.activeInHierarchy);
+        Assert.False(lance.GetComponent<Collider2D>().enabled);
+        Host.Step(23);
+        Assert.False(lance.GetChild(1).gameObject.activeInHierarchy);
+        Host.Step(2);
+        Assert.True(lance.GetChild(1).gameObject.activeInHierarchy);
+        Host.Step(235);
+        Assert.False(lance.GetChild(0).gameObject.activeInHierarchy);
+        Assert.False(lance.GetChild(1).gameObject.activeInHierarchy);
+        Assert.True(lance.GetComponent<Collider2D>().enabled);
+    }
+
+    [Fact]
+    public void Follow_StaysOnItsTargetOnceTouched()
+    {
+        Level();
+        Hold(5, "Horizontal=1");
+        Assert.Equal(18, GameObject.Find("Follow").transform.position.x);
+        Touch("Follow", 0);
+        Hold(5, "Horizontal=-1");
+        Assert.Equal(albus.transform.position.x, GameObject.Find("Follow").transform.position.x);
+    }
+
+    [Fact]
+    public void Door_OpensOnTheGemGoalAndLoadsScene0()
+    {
+        Level();
+        Touch("Door");
+        Host.Step(20);
+        Assert.Empty(Anim("Door").triggers);
+        Assert.Equal("Niveau1", Scene);
+        Put(GameObject.Find("Door"), 20);
+        Hold(40, "Horizontal=1");
+        Assert.Contains("Unlocked", Anim("Door").triggers);
+        Touch("Door");
+        Assert.Contains("Open", Anim("Door").triggers);
+        Host.Step(15);
+        Assert.Equal("Niveau1", Scene);
+        Host.Step(3);
+        Assert.Equal("Menu", Scene);
+    }
+
+    [Fact]
+    public void GemsUI_ShowsGemsOverGoal()
+    {
+        Level();
+        Text text = GameObject.Find("GemsUI").transform.Find("Text").GetComponent<Text>();
+        Assert.Equal("0/2", text.text);
+        Hold(20, "Horizontal=1");
+        Assert.Equal("1/2", text.text);
+    }
+
+    [Fact]
+    public void End_LoadsScene0After4s()
+    {
+        Level("Fin");
+        Host.Step(195);
+        Assert.Equal("Fin", Scene);
+        Host.Step(5);
+        Assert.Equal("Menu", Scene);
+    }
+
+    [Fact]
+    public void LevelReset_ReloadsTheLoadedScene()
+    {
+        Level();
+        Hold(10, "Horizontal=1");
+        Host.Find<LevelReset>().OnPointerClick(new PointerEventData());
+        Host.Step();
+        Assert.Equal(2, Host.Events.Count(e => e == "scene loaded: Niveau1"));
+        Assert.Equal(0, Host.Find<AlbusScript>().transform.position.x);
+    }
+
+    [Fact]
+    public void CameraSwitch_ActivatesTheNextOnlyAndWraps()
+    {
+        Host.Boot(Scenes.BuildList);
+        Host.Step();
+        CameraSwitch cameras = Host.Find<CameraSwitch>();
+        Assert.Equal("Camera Left", cameras.text.text);
+        cameras.NextCamera();
+        Assert.Equal("Camera Top", cameras.text.text);
+        Assert.Equal(new[] { false, true, false }, cameras.objects.Select(o => o.activeInHierarchy));
+        cameras.NextCamera();
+        cameras.NextCamera();
+        Assert.Equal("Camera Left", cameras.text.text);
+        Assert.Equal(new[] { true, false, false }, cameras.objects.Select(o => o.activeInHierarchy));
+    }
+
+    [Fact]
+    public void SceneAndURLLoader_LoadsWithTimeRunningAndOpensURLs()
+    {
+        Host.Boot(Scenes.BuildList);
+        SceneAndURLLoader loader = Host.Find<SceneAndURLLoader>();
+        loader.LoadURL("https://example.org");
+        Assert.Contains("URL opened: https://example.org", Host.Events);
+        Time.timeScale = 0;
+        loader.SceneLoad("Niveau2");
+        Assert.Equal(1, Time.timeScale);
+        Host.Step();
+        Assert.Equal("Niveau2", Scene);
+    }
+
+    [Fact]
+    public void PlaceTargetWithMouse_PutsTheTargetOffTheSurfaceClicked()
+    {
+        Host.Boot(Scenes.BuildList);
+        Host.Step();
+        Transform target = Host.Find<PlaceTargetWithMouse>().transform;
+        Host.Click(10, 10);
+        Host.Step();
+        Assert.Equal(3, target.position.y);
+        Host.Click(460, 330);
+        Host.Step();
+        Assert.Equal(new[] { 1f, 0.5f, -2.5f }, new[] { target.position.x, target.position.y, target.position.z });
+    }
+
+    [Fact]
+    public void Potion_StopsAlbusCollidingWithSpells()
+    {
+        Host.Boot(Scenes.BuildList);
+        SceneManager.LoadScene("Niveau1");
+        Host.Step();
+        GameObject potion = GameObject.Find("Potion");
+        potion.SetActive(false);
+        albus = Host.Find<AlbusScript>();
+        GameObject.Find("Booster").layer = 14;
+        Touch("Booster");
+        Assert.Equal(2, albus.boost);
+        potion.SetActive(true);
+        GameObject.Find("AuraDestruction").layer = 14;
+        Touch("AuraDestruction");
+        Host.Step();
+        Assert.True(GameObject.Find("AuraDestruction"));
+    }
 }
