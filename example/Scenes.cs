@@ -38,7 +38,7 @@ public static class Scenes
     {
         Box(Make("Ground", 95, -1, layer: Ground), 220, 1);
         foreach (float x in new float[] { 26, 36, 41, 51, 72 })
-            Box(Make("Wall", x, 0.5f, layer: Ground), 1, 2);
+            Box(Make("Wall", x, 0, layer: Ground), 1, 1);
         GameObject gate = Make("Grille", 95, 0.5f, layer: Ground);
         Box(gate, 1, 2);
 
@@ -64,8 +64,8 @@ public static class Scenes
         foreach (float x in new float[] { 2, 3 })
             Box(Make("Gem", x, 0, "Gem"), 0.5f, 0.5f);
         Potion(5);
-        Box(Make("Booster", 6, 0, "Booster"), 0.5f, 0.5f);
-        Box(Make("AuraDestruction", 7, 0, "AuraDestruction"), 0.5f, 0.5f);
+        Box(Make("Booster", 16, 0, "Booster"), 0.5f, 0.5f);
+        Box(Make("AuraDestruction", -2, 0, "AuraDestruction"), 0.5f, 0.5f);
         Box(Make("Piège", -8, 0, "Piège"), 1, 1);
         Box(Make("Acid", -10, -0.25f, "Acid"), 1, 0.5f);
         Make("Retour", 3.5f, 0.25f, parent: GameObject.Find("Acid"));

@@ -1,8 +1,8 @@
 // Stand-in for the Unity engine: 2D physics with axis-aligned boxes, and 3D raycasts against
 // axis-aligned boxes, written from what src/ calls. A body falls under gravity, moves by its
-// velocity, is pushed out of the solid boxes it overlaps, and enter, stay and exit messages go to
-// both objects of each touching pair. Leaves out rotation, mass, friction, bounce, joints and
-// every shape but the box.
+// velocity, is pushed out of the solid boxes it overlaps, slows by friction on what it rests on,
+// and enter, stay and exit messages go to both objects of each touching pair. Leaves out
+// rotation, mass, bounce, joints and every shape but the box.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -65,7 +65,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        const float Gravity = -9.81f, Skin = 0.01f;
+        const float Gravity = -9.81f, Skin = 0.01f, Friction = 0.4f;
         internal static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
         internal static HashSet<(Collider2D, Collider2D, bool)> contacts = new HashSet<(Collider2D, Collider2D, bool)>();
 
@@ -166,6 +166,9 @@ namespace UnityEngine
             body.transform.position = p;
             Vector2 v = body.velocity;
             if (v[axis] * amount < 0) v[axis] = 0;
+            // Friction slows a body that rests on something.
+            if (axis == 1 && amount > 0)
+                v.x = Math.Sign(v.x) * Math.Max(0, Math.Abs(v.x) + Friction * Gravity * body.gravityScale * Time.deltaTime);
             body.velocity = v;
         }
 
