@@ -50,6 +50,18 @@ public class JobTests
         return GameObject.Find(name);
     }
 
+    /// <summary>A heavy blow from within reach costs the enemy 10 hp; at 0 it leaves its boum and is gone.</summary>
+    static void HeavyBlowThenDeath(MonoBehaviour enemy, float hpAfterTheBlow)
+    {
+        Strike(true);
+        Touch(enemy.gameObject.name, 0.9f);
+        Assert.Equal(hpAfterTheBlow, Host.Get<float>(enemy, "hp"));
+        Host.Set(enemy, "hp", 0f);
+        Host.Step(2);
+        Assert.Null(GameObject.Find(enemy.gameObject.name));
+        Assert.Equal(1, Heard("boum"));
+    }
+
     static float Health => Host.Get<ProgressBar>(albus, "pb").Val;
     static int Heard(string clip) => Host.Events.Count(e => e.StartsWith("sound: " + clip + " "));
     static Animator Anim(string name) => GameObject.Find(name).GetComponent<Animator>();
@@ -200,18 +212,12 @@ public class JobTests
         Host.Step(30);
         Assert.True(monstre.GetComponent<SpriteRenderer>().flipX);
         Assert.True(monstre.transform.position.x > 27);
-        Strike(true);
-        Touch("Monstre");
-        Assert.Equal(20, monstre.hp);
-        Put(monstre.gameObject, 5);
-        Host.Step(30);
         Strike(false);
-        Touch("Monstre");
-        Assert.Equal(17, monstre.hp);
-        monstre.hp = 0;
-        Host.Step(2);
-        Assert.Null(GameObject.Find("Monstre"));
-        Assert.Equal(1, Heard("boum"));
+        Touch("Monstre", 0.9f);
+        Assert.Equal(27, monstre.hp);
+        Put(monstre.gameObject, 15);
+        Host.Step(30);
+        HeavyBlowThenDeath(monstre, 17);
     }
 
     [Fact]
@@ -232,13 +238,7 @@ public class JobTests
         Assert.True(bullet.GetComponent<Rigidbody2D>().velocity.x < 0);
         Object.Destroy(bullet);
         albus.transform.position = new Vector3(0, 0, 0);
-        Strike(true);
-        Touch("Drone");
-        Assert.Equal(20, drone.hp);
-        drone.hp = 0;
-        Host.Step(2);
-        Assert.Null(GameObject.Find("Drone"));
-        Assert.Equal(1, Heard("boum"));
+        HeavyBlowThenDeath(drone, 20);
     }
 
     [Fact]
