@@ -33,8 +33,8 @@ public static class Program
     {
         switch (words[0])
         {
-            case "click":
-                Host.Click(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
+            case "click" when words.Length == 3 && Number(words[1], out float x) && Number(words[2], out float y):
+                Host.Click(x, y);
                 Host.Step();
                 return;
             case "NextCamera":
@@ -56,12 +56,17 @@ public static class Program
             steps = n;
             words = words[..^1];
         }
-        foreach (string w in words.Where(w => !Buttons.Contains(w) && !Axes.Contains(w.Split('=')[0])))
+        foreach (string w in words.Where(w => !Known(w)))
             Console.WriteLine("unknown word, skipped: " + w);
-        Host.Hold(words.Where(w => Buttons.Contains(w) || Axes.Contains(w.Split('=')[0])).ToArray());
+        Host.Hold(words.Where(Known).ToArray());
         Host.Step(steps);
         Host.Hold();
     }
+
+    static bool Known(string word) =>
+        Buttons.Contains(word) || word.Split('=') is [string axis, string value] && Axes.Contains(axis) && Number(value, out _);
+
+    static bool Number(string word, out float value) => float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 
     /// <summary>A UI button of the loaded scene, as its onClick or the EventSystem would call it.</summary>
     static void Press<T>(string word, Action<T> click) where T : Component
