@@ -30,11 +30,11 @@ namespace UnityEngine
         internal bool Frozen(int axis) => (constraints & (axis == 0 ? RigidbodyConstraints2D.FreezePositionX : RigidbodyConstraints2D.FreezePositionY)) != 0;
     }
 
-    public class Collider2D : Behaviour
+    public abstract class Collider2D : Behaviour
     {
         public bool isTrigger;
 
-        internal virtual void Box(out Vector2 min, out Vector2 max) => min = max = transform.position;
+        internal abstract void Box(out Vector2 min, out Vector2 max);
     }
 
     public class BoxCollider2D : Collider2D
