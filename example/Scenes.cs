@@ -116,9 +116,8 @@ public static class Scenes
             "boum", boum, "gem", gem, "sndApparition", Sound("apparition"));
         GameObject dog = Enemy("Dog", 80, 2);
         dog.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
-        Make("groundCheck", 0, -1, parent: dog);
         Make("Collider", 0, 0, parent: dog);
-        Add<Dog>(dog, "groundCheck", dog.transform.GetChild(0), "theGround", (LayerMask)(1 << Ground), "Himself", sight,
+        Add<Dog>(dog, "groundCheck", Check("Dog"), "theGround", (LayerMask)(1 << Ground), "Himself", sight,
             "Porte", gate, "explode", boum);
     }
 
@@ -127,7 +126,7 @@ public static class Scenes
         Make("End", 0, 0).AddComponent<End>();
     }
 
-    /// <summary>An enemy of size 1 standing on the ground: a solid box, a larger trigger for the hero's blows, and its groundCheck.</summary>
+    /// <summary>An enemy standing on the ground: a solid box, a larger trigger for the hero's blows, and its groundCheck at its feet.</summary>
     static GameObject Enemy(string name, float x, float size)
     {
         GameObject go = Make(name, x, 0, "Character", Enemies);
@@ -137,7 +136,7 @@ public static class Scenes
         go.AddComponent<SpriteRenderer>();
         go.AddComponent<Animator>();
         go.AddComponent<AudioSource>();
-        if (name != "Dog") Make("groundCheck", 0, -0.5f, parent: go);
+        Make("groundCheck", 0, -size / 2, parent: go);
         return go;
     }
 
