@@ -149,7 +149,7 @@ namespace UnityEngine
 
         internal static void Register(GameObject go) => objects.Add(go);
 
-        internal static IEnumerable<GameObject> Objects() => objects.Where(g => g.activeInHierarchy).ToList();
+        internal static IEnumerable<GameObject> Objects() => objects.Where(g => g.activeInHierarchy);
 
         internal static IEnumerable<T> Components<T>() where T : Component =>
             Objects().SelectMany(g => g.components.OfType<T>()).Where(c => !(c is Behaviour b) || b.enabled).ToList();
