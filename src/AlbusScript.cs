@@ -164,7 +164,7 @@ public class AlbusScript : MonoBehaviour
         // On release, grounded and not already attacking: a charge of 0.8 or more triggers "Vlan",
         // anything above 0 triggers "Slash". A release in the air falls through to the reset
         // below.
-        if (!CrossPlatformInputManager.GetButton("Attack") && grounded && !OnAttack && chargerAttack >= 0.8f)
+        if (!CrossPlatformInputManager.GetButton("Attack") && grounded && !OnAttack && !OnAttack0 && chargerAttack >= 0.8f)
         {
             chargerAttack = 0;
             StartCoroutine(Attacking());
@@ -173,7 +173,7 @@ public class AlbusScript : MonoBehaviour
                 anim.SetTrigger("Vlan");
             
         }
-        else if (!CrossPlatformInputManager.GetButton("Attack") && grounded && !OnAttack && chargerAttack>0 && chargerAttack < 0.8f)
+        else if (!CrossPlatformInputManager.GetButton("Attack") && grounded && !OnAttack && !OnAttack0 && chargerAttack>0 && chargerAttack < 0.8f)
         {
             chargerAttack = 0;
             StartCoroutine(Attacking0());

@@ -63,9 +63,8 @@ public class Drone2 : MonoBehaviour {
     private void Update() {
         PositionX = GetComponent<Transform>().position.x;
         posAlbus = GameObject.Find("Albus").GetComponent<Transform>().position.x;
-        // Sign of the horizontal offset to Albus: +1 when Albus is to the right, NaN when their x
-        // positions are equal.
-        sens = (posAlbus - PositionX) / Mathf.Abs((posAlbus - PositionX));
+        // Sign of the horizontal offset to Albus: -1 when Albus is to the left, else +1.
+        sens = Mathf.Sign(posAlbus - PositionX);
         PlayerOnAttack = GameObject.Find("Albus").GetComponent<AlbusScript>().OnAttack;
         PlayerOnAttack0 = GameObject.Find("Albus").GetComponent<AlbusScript>().OnAttack0;
         grounded = Physics2D.OverlapCircle(groundCheck.position, groundRadius, theGround);
@@ -86,15 +85,15 @@ public class Drone2 : MonoBehaviour {
             rb.constraints = RigidbodyConstraints2D.FreezeRotation;
             GetComponent<Rigidbody2D>().gravityScale = 2.4f;
         }
-        // chargerShoot grows by Time.fixedDeltaTime per frame while the player is in the ray. At
-        // the default 0.02 it passes 1.6 after 81 frames.
+        // chargerShoot grows by the frame's time while the player is in the ray, so it passes 1.6
+        // after 1.6 s whatever the frame rate.
         if(chargerShoot > 1.6f) {
             ShootReady = true;
         }
 
         if(hitB.collider != null) {
             if(hitB.collider.CompareTag("Player")) {
-                chargerShoot += Time.fixedDeltaTime;
+                chargerShoot += Time.deltaTime;
             }
             if(hitB.collider.CompareTag("Player") && ShootReady) {
                 StartCoroutine(Tir());

@@ -46,7 +46,7 @@ public class Ghost2 : MonoBehaviour
         // Si l'abscisse du joueur est plus petite que celle du gameObject alors j'inverse le signe
         // Ce qui me renvoie un chiffre de -1
         // Si le contraire j'inverse le signe pour me renvoyer un chiffre de 1
-        sens = (posAlbus - PositionX) / Mathf.Abs(posAlbus - PositionX);
+        sens = Mathf.Sign(posAlbus - PositionX);
         // Compared against attack, so attack is both the wake-up range in units and, by name only,
         // the strike value. With attack = 5, the ghost appears once the target is closer than 5
         // units.
@@ -129,10 +129,12 @@ public class Ghost2 : MonoBehaviour
         if (hp <= 0)
         {
             // Runs in FixedUpdate after hp drops, so damage from triggers takes effect on the next
-            // physics step.
+            // physics step. Destroy waits for the end of the frame, so the script is disabled to
+            // spawn the effect and the gem once even when a frame runs several physics steps.
             GameObject clone = Instantiate(boum, this.transform.position, Quaternion.identity);
             GameObject clone2 = Instantiate(gem, this.transform.position, Quaternion.identity);
             DestroyGameObject();
+            enabled = false;
         }
         if (Vlan == true)
         {

@@ -44,9 +44,8 @@ public class Monstre1Script : MonoBehaviour
 
         PositionX = GetComponent<Transform>().position.x;
         posAlbus = GameObject.Find("Albus").GetComponent<Transform>().position.x;
-        // Gives +1 when Albus is to the right and -1 when he is to the left. Equal x gives NaN, so
-        // Hurt and Hurt0 then do nothing.
-        sens = (posAlbus - PositionX) / Mathf.Abs(posAlbus - PositionX);
+        // Gives -1 when Albus is to the left, else +1.
+        sens = Mathf.Sign(posAlbus - PositionX);
 
         PlayerOnAttack = GameObject.Find("Albus").GetComponent<AlbusScript>().OnAttack;
         PlayerOnAttack0 = GameObject.Find("Albus").GetComponent<AlbusScript>().OnAttack0;
