@@ -216,7 +216,6 @@ public class AlbusScript : MonoBehaviour
             // attack contact still hurts.
             if (OnAttack)
             {
-                Vector2 knockback = collision.transform.position - transform.position;
                 rb.velocity = new Vector2(0, 0);
             }
             if (!OnAttack)

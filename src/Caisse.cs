@@ -27,8 +27,8 @@ public class Caisse : MonoBehaviour
             // crate's position.
             if (PlayerOnAttack || PlayerOnAttack0)
             {
-                GameObject spawnPotion = Instantiate(potion, transform.position, Quaternion.identity);
-                GameObject spawnExplosion = Instantiate(explosion, transform.position, Quaternion.identity);
+                Instantiate(potion, transform.position, Quaternion.identity);
+                Instantiate(explosion, transform.position, Quaternion.identity);
                 DestroyGameObject();
             }
         }

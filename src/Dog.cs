@@ -112,7 +112,7 @@ public class Dog : MonoBehaviour {
             // Destroy takes effect at the end of the frame, so Porte reads as null next step and
             // explode spawns once.
             if(this.Porte != null) {
-                GameObject fissure = Instantiate(explode, this.Porte.transform.position, Quaternion.identity);
+                Instantiate(explode, this.Porte.transform.position, Quaternion.identity);
                 DestroyPorte();
             }
 
@@ -193,7 +193,6 @@ public class Dog : MonoBehaviour {
         }
         // A hit while airborne pushes the dog straight down.
         if(collision.gameObject.CompareTag("Player") && !grounded && HP > 0f && AttackReady && PlayerOnAttack) {
-            Vector2 collexionAlbus = (Vector2)collision.transform.position - (Vector2)transform.position;
             rb.velocity = new Vector2(0, 0);
             rb.AddForce(new Vector2((speed / Mathf.Abs(speed)) * 0f, -400f));
             StartCoroutine(Hurt());

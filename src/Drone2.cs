@@ -113,7 +113,7 @@ public class Drone2 : MonoBehaviour {
         }
 
         if(hp <= 0f) {
-            GameObject boomm = Instantiate(boum, transform.position, Quaternion.identity);
+            Instantiate(boum, transform.position, Quaternion.identity);
             DestroyGameObject();
         }
     }

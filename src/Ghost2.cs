@@ -131,8 +131,8 @@ public class Ghost2 : MonoBehaviour
             // Runs in FixedUpdate after hp drops, so damage from triggers takes effect on the next
             // physics step. Destroy waits for the end of the frame, so the script is disabled to
             // spawn the effect and the gem once even when a frame runs several physics steps.
-            GameObject clone = Instantiate(boum, this.transform.position, Quaternion.identity);
-            GameObject clone2 = Instantiate(gem, this.transform.position, Quaternion.identity);
+            Instantiate(boum, this.transform.position, Quaternion.identity);
+            Instantiate(gem, this.transform.position, Quaternion.identity);
             DestroyGameObject();
             enabled = false;
         }

@@ -87,7 +87,7 @@ public class Monstre1Script : MonoBehaviour
 
         if (hp <= 0)
         {
-            GameObject effectRef = Instantiate(boum, transform.position, Quaternion.identity);
+            Instantiate(boum, transform.position, Quaternion.identity);
             DestroyGameObject();
         }
 
