@@ -9,8 +9,8 @@ using Xunit;
 // The engine stand-in is static: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>One test a job, through the example's scenes driven with input and steps.</summary>
-public class JobTests
+/// <summary>One test for each thing the scripts do, through the example's scenes driven with input and steps.</summary>
+public class GameTests
 {
     static AlbusScript albus;
 
